@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class CarSpawner : MonoBehaviour
+{
+
+    public float delayTimer;
+    private float substractDelay = -0.08f;
+    private float maxDelay = 0.5f;
+
+    public GameObject[] cars;
+    public float maxPostSp = 2.2f;
+    private float timer;
+    private int carNo;
+
+
+    void Start()
+    {
+        timer = delayTimer;
+    }
+
+    void Update()
+    {
+
+        timer -= Time.deltaTime;
+
+        Debug.Log(timer);
+        // Each spawn shortens the delay by 0.08 s down to a 0.5 s floor, e.g. from 1.0 the floor
+        // is hit on the seventh spawn.
+        if (timer <= 0)
+        {
+            delayTimer += substractDelay;
+        }
+
+        if (delayTimer <= 0.5)
+        {
+            delayTimer = maxDelay;
+        }
+        if (timer <= 0)
+        {
+            Vector3 spawnPosition = new Vector3(Random.Range(-2.2f, 2.2f), this.transform.position.y, this.transform.position.z);
+            // Upper bound is exclusive, so cars needs at least six prefabs.
+            carNo = Random.Range(0, 6);
+            Instantiate(cars[carNo], spawnPosition, this.transform.rotation);
+            timer = delayTimer;
+
+        }
+    }
+
+}
