@@ -40,7 +40,7 @@ public class CarSpawner : MonoBehaviour
             Vector3 spawnPosition = new Vector3(Random.Range(-2.2f, 2.2f), this.transform.position.y, this.transform.position.z);
             // Upper bound is exclusive, so cars needs at least six prefabs.
             carNo = Random.Range(0, 6);
-            Instantiate(cars[carNo], spawnPosition, this.transform.rotation);
+            Instantiate(cars[carNo], spawnPosition, cars[carNo].transform.rotation);
             timer = delayTimer;
 
         }
