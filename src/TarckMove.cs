@@ -33,7 +33,7 @@ public class TarckMove : MonoBehaviour
         {
             speed = maxSpeed;
         }
-        offset = new Vector2(0, Time.time * speed);
+        offset.y += Time.deltaTime * speed;
         GetComponent<Renderer>().material.mainTextureOffset = offset;
     }
 }

@@ -116,7 +116,6 @@ public static class Time
 {
     internal static double clock;
     public static float deltaTime, timeScale = 1;
-    public static float time => (float)clock;
 }
 
 public static class Input

@@ -158,7 +158,7 @@ public class JobTests
         var track = Find<TarckMove>();
         Program.Run(15.1f);
         Assert.Equal(1.2f, track.speed, 3);
-        Assert.Equal(Time.time * track.speed, track.GetComponent<Renderer>().material.mainTextureOffset.y);
+        Assert.Equal(15.148f, track.GetComponent<Renderer>().material.mainTextureOffset.y, 3);
         Program.Run(75);
         Assert.Equal(2f, track.speed);
     }
