@@ -23,7 +23,7 @@ public static class Scenes
 
     static void BuildLevel()
     {
-        var track = Add<TarckMove>("Track");
+        var track = Add<TrackMove>("Track");
         track.speed = 1;
         track.gameObject.AddComponent<Renderer>();
 

@@ -155,7 +155,7 @@ public class JobTests
     public void RoadScrollsFasterEvery15SecondsUpTo2()
     {
         Level();
-        var track = Find<TarckMove>();
+        var track = Find<TrackMove>();
         Program.Run(15.1f);
         Assert.Equal(1.2f, track.speed, 3);
         Assert.Equal(15.148f, track.GetComponent<Renderer>().material.mainTextureOffset.y, 3);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TarckMove : MonoBehaviour
+public class TrackMove : MonoBehaviour
 {
     public float speed;
     private float timer;
