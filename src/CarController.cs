@@ -55,9 +55,9 @@ public class CarController : MonoBehaviour
         transform.position = position;
     }
 
-    void OnCollisionEnter2D(Collision2D colition)
+    void OnCollisionEnter2D(Collision2D collision)
     {
-        if (colition.gameObject.tag == "EnemyCar")
+        if (collision.gameObject.tag == "EnemyCar")
         {
             // Destroy takes effect at the end of the frame, so the game over and sound calls below
             // still run.
