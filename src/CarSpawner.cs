@@ -4,8 +4,8 @@ public class CarSpawner : MonoBehaviour
 {
 
     public float delayTimer;
-    private float substractDelay = -0.08f;
-    private float maxDelay = 0.5f;
+    private float subtractDelay = -0.08f;
+    private float minDelay = 0.5f;
 
     public GameObject[] cars;
     public float maxPostSp = 2.2f;
@@ -28,12 +28,12 @@ public class CarSpawner : MonoBehaviour
         // is hit on the seventh spawn.
         if (timer <= 0)
         {
-            delayTimer += substractDelay;
+            delayTimer += subtractDelay;
         }
 
         if (delayTimer <= 0.5)
         {
-            delayTimer = maxDelay;
+            delayTimer = minDelay;
         }
         if (timer <= 0)
         {
