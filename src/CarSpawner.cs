@@ -31,7 +31,7 @@ public class CarSpawner : MonoBehaviour
             delayTimer += subtractDelay;
         }
 
-        if (delayTimer <= 0.5)
+        if (delayTimer <= minDelay)
         {
             delayTimer = minDelay;
         }
