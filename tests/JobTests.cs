@@ -1,4 +1,4 @@
-// A test a job of JOBS.md, one at a time: the engine's state is static.
+// A test for each job the scripts offer, run one at a time: the engine's state is static.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
